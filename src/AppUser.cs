@@ -1,0 +1,9 @@
+namespace BaseLib
+{
+    /// <summary>
+    /// The user that AppManager.UserLogin stores.
+    /// </summary>
+    public class AppUser
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace BaseLib {
+    /// <summary>
+    /// Настройки, общие для всех приложений и версий
+    /// </summary>
+    public interface ICommonSolbeniaSettings : ICommonAppSettings {
+    }
+}
