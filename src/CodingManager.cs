@@ -50,9 +50,7 @@ namespace BaseLib
             SHA1.ComputeHash(Encoding.ASCII.GetBytes(value));
 
             string result = "";
-            // The bound Length - 1 leaves out the last hash byte. A 20-byte SHA-1 result therefore
-            // gives 19 bytes, or 38 hex characters. Stored hashes depend on this length.
-            for (int i = 0; i < SHA1.Hash.Length - 1; i++)
+            for (int i = 0; i < SHA1.Hash.Length; i++)
             {
                 result += SHA1.Hash[i].ToString("X2");
             }

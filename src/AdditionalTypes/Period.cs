@@ -3,7 +3,7 @@ using System;
 namespace BaseLib.AdditionalTypes {
     /// <summary>
     /// Date range whose start never ends up after its end once both are set; a null end counts as
-    /// open and is lifted to the new start.
+    /// open and stays open when the start moves.
     /// </summary>
     public class Period : BaseLib.Services.NotifyPropertyChanged {
         private DateTime? _dateFrom;
@@ -33,9 +33,8 @@ namespace BaseLib.AdditionalTypes {
                     if (_dateFrom != value) {
                         _dateFrom = value;
                         // Assigning through the DateTo property lets that setter raise
-                        // PeriodChanged, so the else branch avoids raising it twice. A null DateTo
-                        // is also filled here, so a set start never sits beside an open end.
-                        if ((value != null) && ((DateTo == null) || (value > DateTo))) DateTo = value.Value;
+                        // PeriodChanged, so the else branch avoids raising it twice.
+                        if ((value != null) && ((DateTo != null) && (value > DateTo))) DateTo = value.Value;
                         else OnPeriodChanged();
                         RaisePropertyChanged(() => DateFrom);
                         OnAfterPeriodChanged();
@@ -52,8 +51,8 @@ namespace BaseLib.AdditionalTypes {
                     // from calling each other endlessly.
                     if (_dateTo != value) {
                         _dateTo = value;
-                        // Unlike DateFrom, a null DateFrom stays open here; only a set start later
-                        // than the new end is pulled back.
+                        // A null DateFrom stays open here; only a set start later than the new end
+                        // is pulled back.
                         if ((value != null) && ((DateFrom != null) && (value < DateFrom))) DateFrom = value.Value;
                         else OnPeriodChanged();
                         RaisePropertyChanged(() => DateTo);

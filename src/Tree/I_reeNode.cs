@@ -191,7 +191,7 @@ namespace BaseLib.Tree
         {
             // Requires ParentNode; a fictitious parent gives a null TitleWithPath, so the path
             // then starts with the separator.
-            _Path = String.Format("{0}{1}{2}", ParentNode.TitleWithPath, PathSeparator, Title);
+            _Path = String.Format("{0}{1}", ParentNode.TitleWithPath, PathSeparator);
         }
         
         public void Select()
@@ -278,6 +278,6 @@ namespace BaseLib.Tree
     public class ITreeNodeComparer : IEqualityComparer<ITreeNode>
     {
         public bool Equals(ITreeNode x, ITreeNode y) { return x.ID == y.ID; }
-        public int GetHashCode(ITreeNode obj) { return obj.GetHashCode(); }
+        public int GetHashCode(ITreeNode obj) { return obj.ID.GetHashCode(); }
     }
 }

@@ -23,14 +23,14 @@ namespace BaseLib.Tests
         }
 
         [Fact]
-        public void GetHashOfStringLeavesOutTheLastByte()
+        public void GetHashOfStringIsTheWholeHmacSha1InHex()
         {
             byte[] full = new HMACSHA1(Encoding.ASCII.GetBytes("salt")).ComputeHash(Encoding.ASCII.GetBytes("value"));
 
             string hash = CodingManager.GetHash("value", "salt");
 
-            Assert.Equal(38, hash.Length);
-            Assert.Equal(System.BitConverter.ToString(full, 0, 19).Replace("-", ""), hash);
+            Assert.Equal(40, hash.Length);
+            Assert.Equal(System.BitConverter.ToString(full).Replace("-", ""), hash);
         }
 
         [Fact]

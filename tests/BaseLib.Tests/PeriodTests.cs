@@ -26,6 +26,18 @@ namespace BaseLib.Tests
         }
 
         [Fact]
+        public void OpenEndStaysOpenWhenTheStartMoves()
+        {
+            var period = new Period { DateToIsNullable = true };
+            period.SetFromTodayToInfinity();
+
+            period.DateFrom = Today.AddDays(3);
+
+            Assert.Equal(Today.AddDays(3), period.DateFrom);
+            Assert.Null(period.DateTo);
+        }
+
+        [Fact]
         public void NullOnlyWhereNullable()
         {
             var period = new Period();

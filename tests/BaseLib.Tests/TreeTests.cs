@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using BaseLib.Tree;
 using Xunit;
 
@@ -36,6 +38,7 @@ namespace BaseLib.Tests
                 foreach (TestNode child in Nodes) child.Attach(tree);
             }
 
+            public List<ITreeNode> SubNodes { get { return AllSubNodes; } }
             public override int ID { get { return _id; } }
             public override string Title { get { return _title; } }
             protected override bool AllowSelection() { return Allowed; }
@@ -132,6 +135,28 @@ namespace BaseLib.Tests
             Assert.False(b.IsLastNode);
             Assert.True(e.IsLastNode);
             Assert.False(a.IsLastNode);
+        }
+
+        [Fact]
+        public void SetPathByParentKeepsPathAndTitleWithPath()
+        {
+            string path = c.Path, titleWithPath = c.TitleWithPath;
+
+            c.SetPathByParent();
+
+            Assert.Equal("A\\B\\", c.Path);
+            Assert.Equal(path, c.Path);
+            Assert.Equal(titleWithPath, c.TitleWithPath);
+        }
+
+        [Fact]
+        public void NodesSharingAnIDAreCountedOnceInAllSubNodes()
+        {
+            var root = new TestNode(1, "R",
+                new TestNode(2, "L", new TestNode(7, "Shared")),
+                new TestNode(3, "M", new TestNode(7, "Shared")));
+
+            Assert.Equal(new[] { 2, 3, 7 }, root.SubNodes.Select(node => node.ID));
         }
 
         [Fact]
