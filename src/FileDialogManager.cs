@@ -20,9 +20,9 @@ namespace BaseLib {
             dialog.DefaultExt = defaultFileExtension;
             if(fileType != null)
                 fileType = string.Format("{0} ", fileType);
-            // For example, type "Text" and extension "txt" give the filter "Text (*.txt)|*txt".
+            // For example, type "Text" and extension "txt" give the filter "Text (*.txt)|*.txt".
             // With a null type, only "(*.txt)" is shown.
-            dialog.Filter = string.Format("{0}(*.{1})|*{1}", fileType, dialog.DefaultExt);
+            dialog.Filter = string.Format("{0}(*.{1})|*.{1}", fileType, dialog.DefaultExt);
             var dialogResult = dialog.ShowDialog();
             // The WPF dialog returns bool?; both null and false mean it was cancelled.
             if (dialogResult == null || (!(bool)dialogResult))
@@ -44,7 +44,7 @@ namespace BaseLib {
             if (fileType != null)
                 fileType = string.Format("{0} ", fileType);
             // Built the same way as in the open dialog.
-            dialog.Filter = string.Format("{0}(*.{1})|*{1}", fileType, dialog.DefaultExt);
+            dialog.Filter = string.Format("{0}(*.{1})|*.{1}", fileType, dialog.DefaultExt);
             var dialogResult = dialog.ShowDialog();
             if (dialogResult == null || (!(bool)dialogResult))
                 return null;

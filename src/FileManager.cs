@@ -64,7 +64,7 @@ namespace BaseLib
             pr.EnableRaisingEvents = true;
             // When the viewer process exits, the opened file is deleted, so this should only be
             // used for temporary copies.
-            pr.Exited += Process_Exited;
+            pr.Exited += (sender, e) => Process_Exited(fileName);
 
             try
             {
@@ -107,15 +107,14 @@ namespace BaseLib
             }
         }
 
-        private static void Process_Exited(object sender, EventArgs e)
+        private static void Process_Exited(string fileName)
         {
             try
             {
-                // Deletes whatever StartInfo.FileName holds, so after the rundll32 fallback it
-                // targets rundll32.exe and the delete fails into the log.
-                File.Delete((sender as Process).StartInfo.FileName);
+                // Deletes the opened temp file, also after the rundll32 fallback.
+                File.Delete(fileName);
             }
-            catch (Exception ex) { AppManager.WriteLog(ex, String.Format("Deleting of temp file \"{0}\" is failed!", (sender as Process).StartInfo.FileName)); }
+            catch (Exception ex) { AppManager.WriteLog(ex, String.Format("Deleting of temp file \"{0}\" is failed!", fileName)); }
         }
 
         public static void OpenFolder(string fileName)

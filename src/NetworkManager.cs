@@ -76,21 +76,23 @@ namespace BaseLib
             const int timeout = 120;
             try
             {
-                System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
-                PingOptions options = new PingOptions()
+                using (System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping())
                 {
-                    Ttl = 30
-                };
+                    PingOptions options = new PingOptions()
+                    {
+                        Ttl = 30
+                    };
 
-                // A four-byte zero payload keeps the echo request minimal.
-                byte[] buffer = new byte[] { 0, 0, 0, 0 };
+                    // A four-byte zero payload keeps the echo request minimal.
+                    byte[] buffer = new byte[] { 0, 0, 0, 0 };
 
-                PingReply pingReply = ping.Send(server, timeout, buffer, options);
-                if (pingReply.Status == IPStatus.Success)
-                {
-                    return true;
+                    PingReply pingReply = ping.Send(server, timeout, buffer, options);
+                    if (pingReply.Status == IPStatus.Success)
+                    {
+                        return true;
+                    }
+                    return false;
                 }
-                return false;
             }
             catch (Exception ex)
             {

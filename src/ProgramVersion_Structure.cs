@@ -86,6 +86,10 @@ namespace BaseLib
             List<int> verArray1 = new List<int>();
             List<int> verArray2 = new List<int>();
 
+            // A default version has a null list and compares as an empty one.
+            if (ver1.Numbers == null) ver1.Numbers = new List<int>();
+            if (ver2.Numbers == null) ver2.Numbers = new List<int>();
+
             int i = 0;
             // Both versions are padded with zeros to the same length, so 1.2 and 1.2.0 compare as
             // equal.

@@ -344,8 +344,8 @@ namespace BaseLib
         /// <returns></returns>
         private static Dictionary<string, MemoryStream> GetAllFilesFromStream(Stream archiveStream)
         {
-            // Entries are keyed by file name only. Two files with the same name in different
-            // folders make Add throw ArgumentException.
+            // Entries are keyed by file name only. A later file whose name is already taken, in
+            // another folder, is keyed by its full path in the archive.
             Dictionary<string, MemoryStream> memStreams = new Dictionary<string, MemoryStream>();
             ZipFile zf = null;
             try
@@ -368,7 +368,7 @@ namespace BaseLib
                     byte[] buffer = new byte[4096]; // 4K is optimum
                     StreamUtils.Copy(zipStream, memStream, buffer);
                     memStream.Position = 0;
-                    memStreams.Add(zipFileName, memStream);
+                    memStreams.Add(memStreams.ContainsKey(zipFileName) ? zipEntry.Name : zipFileName, memStream);
                 }
             }
             catch (Exception ex)
@@ -416,11 +416,11 @@ namespace BaseLib
 
                         // Полный путь с учетом директорий
                         var zName = zipEntry.Name;
-                        // Path.GetDirectoryName turns '/' into '\', so folderName must use
-                        // backslashes, for example innerFolder\classificators, or nothing matches.
-                        // Subfolders are not included.
+                        // Path.GetDirectoryName gives '\' on Windows, so both names are compared
+                        // with '/', and folderName may use either separator. Subfolders are not
+                        // included.
                         var dName = Path.GetDirectoryName(zName);
-                        if (dName == folderName)
+                        if (dName.Replace('\\', '/') == folderName?.Replace('\\', '/'))
                         {
                             var fileName = Path.GetFileName(zName);
                             fileNames.Add(fileName);

@@ -24,15 +24,20 @@ namespace BaseLib.OS
             ManagementObjectSearcher mos = new ManagementObjectSearcher(@"root\CIMV2", "SELECT * FROM Win32_OperatingSystem");
             try
             {
-                foreach (ManagementObject mo in mos.Get())
-                    foreach (PropertyData pd in mo.Properties)
-                        pList.Add(new Parameter(pd.Name, pd.Value));
+                using (ManagementObjectCollection moc = mos.Get())
+                    foreach (ManagementObject mo in moc)
+                        foreach (PropertyData pd in mo.Properties)
+                            pList.Add(new Parameter(pd.Name, pd.Value));
             }
             catch (Exception e)
             {
                 // Failure is logged and swallowed; detection continues with an empty property
                 // list.
                 AppManager.WriteLog(e, "Getting OperatingSystem with WMI faild!");
+            }
+            finally
+            {
+                mos.Dispose();
             }
 
             OperatingSystem OS = new OperatingSystem(pList);
@@ -41,9 +46,9 @@ namespace BaseLib.OS
 
             OS.VersionOS = System.Environment.OSVersion.Version;
             OS.Is64BitOperatingSystem = System.Environment.Is64BitOperatingSystem;
-            // Name comes from the WMI data; if that query failed and Name is null, getOS throws on
-            // Contains.
-            OS.OS = getOS(OS.VersionOS, OS.Name);
+            // Name comes from the WMI data; if that query failed and Name is null, the OS is
+            // Other.
+            OS.OS = getOS(OS.VersionOS, OS.Name ?? string.Empty);
 
             #endregion
 

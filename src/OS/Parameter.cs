@@ -45,7 +45,7 @@ namespace BaseLib.OS {
                 var array = ((Array)value).Cast<object>().ToArray();
                 if(array.Count() == 0) 
                     return;
-                var arrayString = array[0].ToString();
+                var arrayString = string.Format("{0}", array[0]);
                 foreach (var element in array.Skip(1)){
                     arrayString = string.Format("{0}, {1}", arrayString, element);
                 }

@@ -72,6 +72,24 @@ namespace BaseLib.Tests
                 Assert.Equal("two", Read(all["two.txt"]));
 
                 Assert.Equal(new[] { "one.txt" }, ZipManager.GetAllFilesFromDirectoryInArchive(zip, "dir"));
+                Assert.Equal(new[] { "two.txt" }, ZipManager.GetAllFilesFromDirectoryInArchive(zip, "dir/sub"));
+                Assert.Equal(new[] { "two.txt" }, ZipManager.GetAllFilesFromDirectoryInArchive(zip, "dir\\sub"));
+            }
+        }
+
+        [Fact]
+        public void SameFileNameInTwoFoldersKeepsBothFiles()
+        {
+            using (var tmp = new TempDir())
+            {
+                string zip = tmp.Path("same.zip");
+                ZipManager.CreateArchive(zip, new Dictionary<string, MemoryStream> { { "a/same.txt", Text("a") }, { "b/same.txt", Text("b") } });
+
+                var all = ZipManager.GetAllFilesFromArchive(zip);
+
+                Assert.Equal(2, all.Count);
+                Assert.Equal("a", Read(all["same.txt"]));
+                Assert.Equal("b", Read(all["b/same.txt"]));
             }
         }
 
