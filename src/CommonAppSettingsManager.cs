@@ -47,7 +47,7 @@ namespace BaseLib {
             }
             FileStream fileStream = null;
             try {
-                fileStream = (FileStream)File.OpenRead(path);
+                fileStream = File.OpenRead(path);
                 XmlSerializer serializer = new XmlSerializer(typeof(TSettings));
                 TSettings settings = (TSettings)serializer.Deserialize(fileStream);
                 return settings;

@@ -65,7 +65,7 @@ namespace BaseLib.CustomLog {
             string DocumentDir = DocumentDirName;
             // Built as USERPROFILE, then DocumentDirName, then the subfolder that T supplies;
             // creation errors are swallowed, so the path may not exist.
-            string LogDir = Path.Combine(userPath, DocumentDir, (Activator.CreateInstance(typeof(T)) as CustomLog).GetSubFolderName());
+            string LogDir = Path.Combine(userPath, DocumentDir, new T().GetSubFolderName());
             try {
                 Directory.CreateDirectory(LogDir);
             } catch (Exception e) {

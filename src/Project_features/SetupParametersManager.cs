@@ -100,7 +100,7 @@ namespace BaseLib.Project_features {
                 return null;
             FileStream fileStream = null;
             try {
-                fileStream = (FileStream)File.OpenRead(path);
+                fileStream = File.OpenRead(path);
                 XmlSerializer xmlSerializer = new XmlSerializer(typeof(SetupParameters));
                 SetupParameters setupParams = (SetupParameters)xmlSerializer.Deserialize(fileStream);
                 return setupParams;
