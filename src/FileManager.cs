@@ -134,7 +134,6 @@ namespace BaseLib
             {
                 // FileMode.Create overwrites any existing file with the same name.
                 fs = new FileStream(fileNameWithPath, FileMode.Create);
-                BinaryWriter w = new BinaryWriter(fs);
                 fs.Write(fileData, 0, fileData.Length);
             }
             finally { if (fs != null) fs.Close(); }
@@ -147,7 +146,6 @@ namespace BaseLib
             try
             {
                 fs = new FileStream(fileNameWithPath, FileMode.Create);
-                BinaryWriter w = new BinaryWriter(fs);
                 fs.Write(fileData, 0, fileData.Length);
                 return true;
             }
@@ -276,8 +274,7 @@ namespace BaseLib
                 Process proc = Process.Start(procInf);
                 // Blocks until the elevated helper exits; only exit code 0 counts as success.
                 proc.WaitForExit();
-                bool successfull = proc.ExitCode == 0;
-                return successfull;
+                return proc.ExitCode == 0;
             }
             catch (Exception ex)
             {

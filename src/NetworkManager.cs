@@ -33,8 +33,7 @@ namespace BaseLib
         {
             try
             {
-                string strHostName = Dns.GetHostName();
-                return strHostName;
+                return Dns.GetHostName();
             }
             catch (Exception ex)
             {

@@ -61,7 +61,6 @@ namespace BaseLib
             {
                 // FileMode.Create overwrites an existing file of the same name.
                 fs = new FileStream(fullFilePath, FileMode.Create);
-                BinaryWriter bw = new BinaryWriter(fs);
                 fs.Write(fileData, 0, fileData.Length);
 
                 return fullFilePath;

@@ -62,10 +62,9 @@ namespace BaseLib.CustomLog {
         /// <param name="DocumentDirName">Имя директории с документами</param>
         protected static string GetDocumentDirPath(string DocumentDirName) {
             string userPath = Environment.GetEnvironmentVariable("USERPROFILE");
-            string DocumentDir = DocumentDirName;
             // Built as USERPROFILE, then DocumentDirName, then the subfolder that T supplies;
             // creation errors are swallowed, so the path may not exist.
-            string LogDir = Path.Combine(userPath, DocumentDir, new T().GetSubFolderName());
+            string LogDir = Path.Combine(userPath, DocumentDirName, new T().GetSubFolderName());
             try {
                 Directory.CreateDirectory(LogDir);
             } catch (Exception e) {
