@@ -46,13 +46,13 @@ namespace BaseLib
             if (salt == null)
                 salt = Salt;
 
-            var SHA1 = new HMACSHA1(Encoding.ASCII.GetBytes(salt));
-            SHA1.ComputeHash(Encoding.ASCII.GetBytes(value));
+            var sha1 = new HMACSHA1(Encoding.ASCII.GetBytes(salt));
+            sha1.ComputeHash(Encoding.ASCII.GetBytes(value));
 
             string result = "";
-            for (int i = 0; i < SHA1.Hash.Length; i++)
+            for (int i = 0; i < sha1.Hash.Length; i++)
             {
-                result += SHA1.Hash[i].ToString("X2");
+                result += sha1.Hash[i].ToString("X2");
             }
             return result;
         }

@@ -23,8 +23,8 @@ namespace BaseLib.Project_features {
         {
             // Only puts a space after a module name when there is one. For example, "Name v1.0"
             // for a module, or "v1.0" for None.
-            var pp = module == CommonProgrammInfo.TypeModule.None ? "" : " ";
-            return Path.Combine(commonAppDataWithProjectNameFolderPath, string.Format("{0}{1}v{2}", CommonProgrammInfo.GetTypeModuleToString(module), pp, version));
+            var space = module == CommonProgrammInfo.TypeModule.None ? "" : " ";
+            return Path.Combine(commonAppDataWithProjectNameFolderPath, string.Format("{0}{1}v{2}", CommonProgrammInfo.GetTypeModuleToString(module), space, version));
         }
 
         /// <summary>
