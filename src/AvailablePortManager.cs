@@ -10,7 +10,7 @@ namespace BaseLib
         public static int MaxPortRange
         {
             // 65535 is the largest TCP port number.
-            get { return 65535; }  //Ushort.MaxValue
+            get { return ushort.MaxValue; }
         }
         public static int MinPortRange { get { return 80; } }
 

@@ -58,7 +58,7 @@ namespace BaseLib
 
         public override string ToString()
         {
-            return ToStringUsingSeparator(false); ;
+            return ToStringUsingSeparator(false);
         }
 
         public string ToStringUsingSeparator(bool useTire)
